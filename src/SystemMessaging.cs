@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections;
+using System.Net;
+
+public class SystemMessaging : MonoBehaviour
+{
+    TextMesh systemText;
+    Animator systemAnimator;
+    /// <summary>
+    /// Set in Start; RegularMessage called earlier throws on null.
+    /// </summary>
+    public static SystemMessaging Show = null;
+
+    void Start()
+    {
+        Show = this;
+        systemText = transform.GetChild(0).GetChild(0).TextMesh();
+        systemAnimator = transform.GetChild(0).Animator();
+    }
+
+    public void RegularMessage(string msgText)
+    {
+        // Started by name so each message waits in its own coroutine; two queued messages can
+        // start in the same check interval and overwrite each other.
+        StartCoroutine("QueueMessage", msgText);
+    }
+
+    IEnumerator QueueMessage(string msg)
+    {
+        // Polls every half second until the previous message animation ends.
+        while (systemAnimator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesage"))
+        {
+            yield return new WaitForSeconds(0.5f);
+        }
+        systemAnimator.Play("SystemMesage");
+        systemText.text = msg;
+        systemText.AdjustFontSize(false, true);
+        yield return null;
+    }
+
+    public static bool CheckForInternetConnection()
+    {
+        WebClient client = null;
+        System.IO.Stream stream = null;
+        try
+        {
+            // Blocks the main thread until the request succeeds or fails; any exception counts as
+            // no connection and shows a message.
+            client = new WebClient();
+            stream = client.OpenRead("http://www.google.com");
+            return true;
+        }
+        catch
+        {
+            Show.RegularMessage("No Connection!");
+            return false;
+        }
+        finally
+        {
+            if (client != null)
+                client.Dispose();
+
+            if (stream != null)
+                stream.Dispose();
+        }
+    }
+}
