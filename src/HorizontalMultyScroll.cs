@@ -83,7 +83,7 @@ public class HorizontalMultyScroll : MonoBehaviour
         for (int i = 0; i < listScrollsGameObject.Count; i++)
         {
             GameObject go = listScrollsGameObject[i];
-            Scroll scrollData = new Scroll(prefabItem, go, isVertical, i, sizePoolOfScroll, sizeOfSpaceBetweenItem);  // init scrollData with parameters
+            Scroll scrollData = new Scroll(prefabItem, go, isVertical, i, listScrollsGameObject.Count, sizePoolOfScroll, sizeOfSpaceBetweenItem);  // init scrollData with parameters
             listScrollsData.Add(scrollData);        // add scroll data to public list
 
             Camera cam = Camera.main;
@@ -156,8 +156,7 @@ public class HorizontalMultyScroll : MonoBehaviour
             // another tile or on empty space selects nothing.
             if (ss != string.Empty && ss == clickedOn)
             {
-                // Throws if nothing subscribed to OnClicked, since the event is raised without a
-                // null check.
+                // MainClass subscribes to OnClicked while it is enabled.
                 OnClicked((((QuadItem)GameObject.Find(clickedOn).GetComponent("QuadItem")).Index));  // event to rule script and send item for selected clothes
                 isClicked = false;
             }
@@ -251,11 +250,9 @@ public class HorizontalMultyScroll : MonoBehaviour
         }
         else
         {
-            // The horizontal step is not scaled by deltaTime, unlike the vertical one, so it
-            // depends on frame rate.
-            if ((myTransform.localPosition.x - force * forcePower) > (minOffset - endOffset) && (myTransform.localPosition.x - force * forcePower) < (maxOffset + endOffset))
+            if ((myTransform.localPosition.x - force * forcePower * Time.deltaTime) > (minOffset - endOffset) && (myTransform.localPosition.x - force * forcePower * Time.deltaTime) < (maxOffset + endOffset))
             {
-                myTransform.Translate(-force * forcePower, 0f, 0f);
+                myTransform.Translate(-force * forcePower * Time.deltaTime, 0f, 0f);
                 force *= 0.92f;
             }
         }
@@ -310,9 +307,8 @@ public class HorizontalMultyScroll : MonoBehaviour
                     }
                     ((QuadItem)tempG1.GetComponent("QuadItem")).Index = (tempCurIndex - 2 + scrollData.listScrollItems.Count) * listScrollsData.Count + i;
 
-                    // Tiles past the last item are hidden rather than left showing stale data; the
-                    // getter returns the row count, not the item count.
-                    if (((QuadItem)tempG1.GetComponent("QuadItem")).Index >= NumberOfItem)
+                    // Tiles past the last item are hidden rather than left showing stale data.
+                    if (((QuadItem)tempG1.GetComponent("QuadItem")).Index >= sizeOfAllItems)
                         tempG1.SetActive(false);
 
                     i++;
@@ -380,6 +376,7 @@ public class HorizontalMultyScroll : MonoBehaviour
     {
 
         currentIndex = 0;
+        sizeOfAllItems = sizeOfList;
         myTransform.localPosition = Vector3.zero;
         NumberOfItem = sizeOfList;
         yield return null;

@@ -17,6 +17,7 @@ public class Scroll {
 
 	private float sizeOfItem;
 	private int column;
+	private int columns; // number of columns in the scroll
 	/// <summary>
 	/// item is still null here, so this constructor throws as soon as it runs.
 	/// </summary>
@@ -31,9 +32,10 @@ public class Scroll {
 		setPositionInScroll ();
 	}
 
-	public Scroll(GameObject prefab, GameObject scrollGO, bool vertical, int col, int pool, float beetween)
+	public Scroll(GameObject prefab, GameObject scrollGO, bool vertical, int col, int cols, int pool, float beetween)
 	{
 		column = col;
+		columns = cols;
 		item = prefab; 
 		go_scroll = scrollGO;
 		sizeOfPool = pool;
@@ -71,7 +73,7 @@ public class Scroll {
 		// Names must be unique, because taps are matched by the name the raycast returns and then
 		// found with GameObject.Find.
 		go.name = "item" + (column.ToString()) + "_" + i.ToString(); // set game name to item{column}_{i}
-		((QuadItem) go.GetComponent ("QuadItem")).Index = i + column; // set index for QuadItem script, and get other data for item {i thumbnail}
+		((QuadItem) go.GetComponent ("QuadItem")).Index = i * columns + column; // set index for QuadItem script, and get other data for item {i thumbnail}
 
 		if (isVertical) {
 			go.transform.localPosition = new Vector3(0f,currentOffset, 0f); // set position of item
@@ -84,9 +86,8 @@ public class Scroll {
 		float currentOffset = 0f;
 		for(int i = 0; i < sizeOfPool; i++){
 			GameObject go = listScrollItems[i];
-			// Compares a per-column slot with the whole item count, so a short list can leave
-			// visible tiles past its end.
-			if(i < sizeOfAllItems){
+			// Only tiles whose item is within the list show.
+			if(i * columns + column < sizeOfAllItems){
 				setItem (go, i, currentOffset);
 
 				if (isVertical)

@@ -10,8 +10,8 @@ public class SkrolujPredmete:MonoBehaviour {
     bool clicked;
 
     /// <summary>
-    /// Movement starts only after a drag passes over an object whose name starts with "Item", and
-    /// from then on never stops, as aap is never reset.
+    /// Movement starts only after a drag passes over an object whose name starts with "Item"; a new
+    /// press starts it afresh.
     /// </summary>
     int aap = 0;
     
@@ -24,6 +24,7 @@ public class SkrolujPredmete:MonoBehaviour {
             startY = endY = Input.mousePosition.y;
             moved = false;
             clicked = true;
+            aap = 0;
         } else if (Input.GetMouseButton(0)) {
             string s = RaycastFunction(Input.mousePosition);
             if (clicked)

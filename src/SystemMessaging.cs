@@ -10,6 +10,7 @@ public class SystemMessaging : MonoBehaviour
     /// Set in Start; RegularMessage called earlier throws on null.
     /// </summary>
     public static SystemMessaging Show = null;
+    public string checkAddress = "http://www.google.com"; // address the connection check opens
 
     void Start()
     {
@@ -47,7 +48,7 @@ public class SystemMessaging : MonoBehaviour
             // Blocks the main thread until the request succeeds or fails; any exception counts as
             // no connection and shows a message.
             client = new WebClient();
-            stream = client.OpenRead("http://www.google.com");
+            stream = client.OpenRead(Show.checkAddress);
             return true;
         }
         catch
