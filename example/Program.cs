@@ -176,9 +176,9 @@ public static class Program
                     Price(tile, "Cena spustena"), Price(tile, "Cena"), tile.transform.FindChild("Kartica pokloni_1").gameObject.activeSelf,
                     buy.renderer.enabled, buy.animation.played);
             }
-        Animator animator = GameObject.Find("Panel").GetComponent<Animator>();
+        GameObject panel = GameObject.Find("Panel");
         text.AppendFormat("worn {0} coins {1} in-app {2}\n", GameObject.Find("Main Camera").GetComponent<MainClass>().wornItem, PlayerPrefs.GetInt("coins"), GameObject.Find("InApp") != null);
-        text.AppendFormat("message \"{0}\" showing {1}\n", GameObject.Find("Panel").transform.GetChild(0).GetComponent<TextMesh>().text, animator.GetCurrentAnimatorStateInfo(0).IsName("SystemMesage"));
+        text.AppendFormat("message \"{0}\" showing {1}\n", panel.transform.GetChild(0).GetComponent<TextMesh>().text, panel.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("SystemMesage"));
         text.Append("sounds");
         foreach (string sound in sounds)
             text.AppendFormat(" {0} {1}", sound, GameObject.Find("Sound" + sound).audio.played);

@@ -46,6 +46,19 @@ public class ShopTests
         return Find("Sound" + sound).audio.played;
     }
 
+    static TextMesh MessageText()
+    {
+        return Find("Panel").transform.GetChild(0).GetComponent<TextMesh>();
+    }
+
+    // Item k in column k % 3, row k / 3, for the rows the pool holds at the top of the list.
+    static void AssertFirstRowsShown()
+    {
+        for (int column = 0; column < 3; column++)
+            for (int slot = 0; slot < 8; slot++)
+                Assert.Equal(slot * 3 + column, Find("item" + column + "_" + slot).GetComponent<QuadItem>().Index);
+    }
+
     static Vector3 ScrollCamera()
     {
         return Find("scroll_Camera").transform.localPosition;
@@ -54,9 +67,7 @@ public class ShopTests
     [Fact]
     public void TilesShowTheirItemsByColumnAndRow()
     {
-        for (int column = 0; column < 3; column++)
-            for (int slot = 0; slot < 8; slot++)
-                Assert.Equal(slot * 3 + column, Find("item" + column + "_" + slot).GetComponent<QuadItem>().Index);
+        AssertFirstRowsShown();
         Assert.Equal("dress01", Find("item0_0").renderer.material.name);
         Assert.Null(Child("item0_0", "Cena spustena"));
         Assert.Equal("shoes01", Find("item0_1").renderer.material.name);
@@ -114,9 +125,7 @@ public class ShopTests
 
         Run("down 100 480", "move 300 480", "move 500 480", "move 700 480", "move 900 480", "move 1100 480", "move 1300 480", "up 1300 480", "frames 200");
         Assert.True(Math.Abs(ScrollCamera().x) < 0.01f);
-        for (int column = 0; column < 3; column++)
-            for (int slot = 0; slot < 8; slot++)
-                Assert.Equal(slot * 3 + column, Find("item" + column + "_" + slot).GetComponent<QuadItem>().Index);
+        AssertFirstRowsShown();
     }
 
     [Fact]
@@ -183,7 +192,7 @@ public class ShopTests
     public void MessageWaitsForTheOneShowing()
     {
         Run("message First", "message Second", "frames 1");
-        TextMesh text = Find("Panel").transform.GetChild(0).GetComponent<TextMesh>();
+        TextMesh text = MessageText();
         Assert.Equal("First", text.text);
         Assert.Equal(0.6f, text.renderer.bounds.size.y, 3);
         Run("frames 60");
@@ -223,7 +232,7 @@ public class ShopTests
 
         Assert.Equal("False\n", Program.Run("online http://127.0.0.1:" + port + "/"));
         Run("frames 1");
-        Assert.Equal("No Connection!", Find("Panel").transform.GetChild(0).GetComponent<TextMesh>().text);
+        Assert.Equal("No Connection!", MessageText().text);
     }
 
     [Fact]

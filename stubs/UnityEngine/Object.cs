@@ -142,9 +142,11 @@ namespace UnityEngine
             foreach (Component component in components.ToArray())
             {
                 MonoBehaviour script = component as MonoBehaviour;
-                if (script != null && on)
+                if (script == null)
+                    continue;
+                if (on)
                     script.Wake();
-                else if (script != null)
+                else
                     script.Call("OnDisable");
             }
             foreach (Transform child in transform.children.ToArray())
