@@ -10,7 +10,8 @@ public static class Program
 
     public static void Main(string[] args)
     {
-        Build(args.Length > 0 && args[0] == "vertical");
+        bool vertical = args.Length > 0 && args[0] == "vertical";
+        Build(vertical, vertical ? 1 : 3);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -25,7 +26,7 @@ public static class Program
         }
     }
 
-    public static void Build(bool vertical)
+    public static void Build(bool vertical, int columns)
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scene.Clear();
@@ -69,7 +70,7 @@ public static class Program
         scroll.isVertical = vertical;
         scroll.sizePoolOfScroll = 8;
         scroll.sizeOfAllItems = Parser.items.Count;
-        for (int i = 0; i < (vertical ? 1 : 3); i++)
+        for (int i = 0; i < columns; i++)
         {
             GameObject column = new GameObject("Column" + i);
             column.transform.position = new Vector3(0f, vertical ? 4.4f : 1.1f - 1.1f * i, 0f);
@@ -88,7 +89,9 @@ public static class Program
 
         GameObject list = new GameObject("ItemList");
         list.transform.position = new Vector3(-1.5f, 0f, 0f);
-        list.AddComponent<SkrolujPredmete>();
+        SkrolujPredmete drag = list.AddComponent<SkrolujPredmete>();
+        drag.upperLimit = 3f;
+        drag.lowerLimit = -3f;
         for (int i = 1; i <= 5; i++)
             Child(list, "Item" + i, 3.3f - 1.1f * i).AddComponent<BoxCollider>();
 

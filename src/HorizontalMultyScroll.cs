@@ -76,7 +76,7 @@ public class HorizontalMultyScroll : MonoBehaviour
         myTransform = transform;
         // Starting row is taken from the current offset, so a holder already moved before Start
         // begins at the matching row.
-        currentIndex = (int)-(myTransform.localPosition.y / (sizeOfItem + sizeOfSpaceBetweenItem));
+        currentIndex = isVertical ? (int)-(myTransform.localPosition.y / (sizeOfItem + sizeOfSpaceBetweenItem)) : (int)(myTransform.localPosition.x / (sizeOfItem + sizeOfSpaceBetweenItem));
         // Pixels per world unit; dividing drag distance by this turns screen pixels into world
         // distance.
         aspectRatio = Screen.height / (Camera.main.orthographicSize * 2f); // calc apfectRatio
@@ -95,7 +95,9 @@ public class HorizontalMultyScroll : MonoBehaviour
             {
                 if (isVertical == true)
                 {
-                    go.transform.localPosition = new Vector3(go.transform.localPosition.x, Camera.main.WorldToScreenPoint(new Vector3(Screen.width / 2, 0, 0)).y, go.transform.localPosition.z);
+                    // Vertical columns after the first share the first column's y and stand to its
+                    // right, a tile width and a space apart, as all were pinned to one x above.
+                    go.transform.localPosition = new Vector3(listScrollsGameObject[0].transform.localPosition.x + i * (prefabItem.collider.bounds.size.x + sizeOfSpaceBetweenItem), listScrollsGameObject[0].transform.localPosition.y, go.transform.localPosition.z);
                 }
                 else
                 {

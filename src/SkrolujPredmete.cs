@@ -94,7 +94,9 @@ public class SkrolujPredmete:MonoBehaviour {
 
     void MoveScroll3(GameObject name)
     {
-        name.transform.Translate(0, force * 0.01f, 0);
+        // The list moves only while its y stays between lowerLimit and upperLimit.
+        if (name.transform.position.y + force * 0.01f > lowerLimit && name.transform.position.y + force * 0.01f < upperLimit)
+            name.transform.Translate(0, force * 0.01f, 0);
         force = force * 0.92f;
     }
     

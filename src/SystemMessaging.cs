@@ -41,14 +41,16 @@ public class SystemMessaging : MonoBehaviour
 
     public static bool CheckForInternetConnection()
     {
-        WebClient client = null;
+        WebResponse response = null;
         System.IO.Stream stream = null;
         try
         {
-            // Blocks the main thread until the request succeeds or fails; any exception counts as
-            // no connection and shows a message.
-            client = new WebClient();
-            stream = client.OpenRead(Show.checkAddress);
+            // Blocks the main thread until the request succeeds, fails or passes three seconds;
+            // any exception counts as no connection and shows a message.
+            WebRequest request = WebRequest.Create(Show.checkAddress);
+            request.Timeout = 3000;
+            response = request.GetResponse();
+            stream = response.GetResponseStream();
             return true;
         }
         catch
@@ -58,8 +60,8 @@ public class SystemMessaging : MonoBehaviour
         }
         finally
         {
-            if (client != null)
-                client.Dispose();
+            if (response != null)
+                response.Close();
 
             if (stream != null)
                 stream.Dispose();

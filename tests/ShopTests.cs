@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -11,7 +12,7 @@ public class ShopTests
 {
     public ShopTests()
     {
-        Program.Build(false);
+        Program.Build(false, 3);
     }
 
     static void Run(params string[] lines)
@@ -75,6 +76,10 @@ public class ShopTests
         Assert.Equal("80", Child("item0_1", "Cena"));
         Assert.True(Badge("item1_0"));
         Assert.False(Badge("item0_1"));
+
+        Program.Build(true, 2);
+        Assert.Equal(Find("item0_0").transform.position.y, Find("item1_0").transform.position.y, 3);
+        Assert.Equal(Find("item0_0").transform.position.x + 1.05f, Find("item1_0").transform.position.x, 3);
     }
 
     [Fact]
@@ -93,7 +98,7 @@ public class ShopTests
     [InlineData(true)]
     public void DragMovesTheScrollThenItGlidesAndSpringsBack(bool vertical)
     {
-        Program.Build(vertical);
+        Program.Build(vertical, vertical ? 1 : 3);
         Func<int, string> at = along => vertical ? "48 " + (902 - along) : (48 + along) + " 480";
         Func<float> offset = () => vertical ? -ScrollCamera().y : ScrollCamera().x;
         Run("down " + at(0), "move " + at(100), "move " + at(200));
@@ -228,6 +233,9 @@ public class ShopTests
             }
         });
         Assert.Equal("True\n", Program.Run("online http://127.0.0.1:" + port + "/"));
+        Stopwatch silent = Stopwatch.StartNew();
+        Assert.Equal("False\n", Program.Run("online http://127.0.0.1:" + port + "/"));
+        Assert.True(silent.Elapsed.TotalSeconds < 10);
         listener.Stop();
 
         Assert.Equal("False\n", Program.Run("online http://127.0.0.1:" + port + "/"));
@@ -246,5 +254,9 @@ public class ShopTests
         Assert.True(stopped > moved);
         Run("down 400 100", "move 400 300", "up 400 300", "frames 50");
         Assert.Equal(stopped, Find("ItemList").transform.position.y, 2);
+
+        Program.Build(false, 3);
+        Run("down 126 586", "move 126 700", "move 126 1100", "up 126 1100", "frames 100");
+        Assert.True(Find("ItemList").transform.position.y <= Find("ItemList").GetComponent<SkrolujPredmete>().upperLimit);
     }
 }
