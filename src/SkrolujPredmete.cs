@@ -13,7 +13,7 @@ public class SkrolujPredmete:MonoBehaviour {
     /// Movement starts only after a drag passes over an object whose name starts with "Item"; a new
     /// press starts it afresh.
     /// </summary>
-    int aap = 0;
+    int passedOverItem = 0;
     
     void Start() {
         
@@ -24,14 +24,14 @@ public class SkrolujPredmete:MonoBehaviour {
             startY = endY = Input.mousePosition.y;
             moved = false;
             clicked = true;
-            aap = 0;
+            passedOverItem = 0;
         } else if (Input.GetMouseButton(0)) {
             string s = RaycastFunction(Input.mousePosition);
             if (clicked)
             {
                 if (s.StartsWith("Item"))
                 {
-                    aap = 1;
+                    passedOverItem = 1;
                 }
                 endY = Input.mousePosition.y;
                 // A fifth of the pixel delta per frame; MoveScroll3 then moves by a hundredth of
@@ -48,7 +48,7 @@ public class SkrolujPredmete:MonoBehaviour {
             startY = endY = 0;
         }
         
-        if (moved && aap == 1) {
+        if (moved && passedOverItem == 1) {
             MoveScroll3(gameObject);
         }
     }
