@@ -20,7 +20,7 @@ public class HorizontalMultyScroll : MonoBehaviour
     private float minOffset; // offset for first item of the scroll
     public float maxOffset; // offset for last element in scroll
     private float endOffset = 1.0f; // space for the end when swipe fast on scroll. This vale define the end space 
-    private float StartY, EndY, StartHelp;
+    private float StartPos, EndPos, PressPos;
     public float aspectRatio; // by this variable we define the speed of the scroll
     public float force = 0f;
     public float forcePower = 15f;
@@ -135,9 +135,9 @@ public class HorizontalMultyScroll : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             isClickedUp = false;
-            // StartHelp remembers the press point, so the first drag frame is handled even when
+            // PressPos remembers the press point, so the first drag frame is handled even when
             // the finger has not moved yet.
-            StartHelp = StartY = EndY = isVertical ? Input.mousePosition.y : Input.mousePosition.x;
+            PressPos = StartPos = EndPos = isVertical ? Input.mousePosition.y : Input.mousePosition.x;
             clickedOn = RaycastFunct(Input.mousePosition);
             if (clickedOn != string.Empty)
             {
@@ -147,16 +147,16 @@ public class HorizontalMultyScroll : MonoBehaviour
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            StartY = EndY = 0f;
+            StartPos = EndPos = 0f;
             if (isClickedScroll == true)
             {
                 isClickedUp = true;
                 isClickedScroll = false;
             }
-            string ss = RaycastFunct(Input.mousePosition);
+            string releasedOn = RaycastFunct(Input.mousePosition);
             // A tap counts only when press and release land on the same tile name; releasing on
             // another tile or on empty space selects nothing.
-            if (ss != string.Empty && ss == clickedOn)
+            if (releasedOn != string.Empty && releasedOn == clickedOn)
             {
                 // MainClass subscribes to OnClicked while it is enabled.
                 OnClicked((((QuadItem)GameObject.Find(clickedOn).GetComponent("QuadItem")).Index));  // event to rule script and send item for selected clothes
@@ -166,22 +166,22 @@ public class HorizontalMultyScroll : MonoBehaviour
         }
         else if (Input.GetMouseButton(0))
         {
-            string ss1 = RaycastFunct(Input.mousePosition);
-            if (ss1 != string.Empty && isClickedScroll == true)
+            string heldOn = RaycastFunct(Input.mousePosition);
+            if (heldOn != string.Empty && isClickedScroll == true)
             {
                 RotateGirl.isRotateDoll = false;
             }
 
-            EndY = isVertical ? Input.mousePosition.y : Input.mousePosition.x;
+            EndPos = isVertical ? Input.mousePosition.y : Input.mousePosition.x;
             // Force is the per-frame drag delta in world units; with no movement it keeps its last
             // value, which supplies the throw inertia on release.
-            if (StartY != EndY || StartY == StartHelp)
+            if (StartPos != EndPos || StartPos == PressPos)
             {
-                force = (StartY - EndY) * (-1) / aspectRatio;
-                StartY = EndY;
+                force = (StartPos - EndPos) * (-1) / aspectRatio;
+                StartPos = EndPos;
             }
 
-            if (ss1 == clickedOn && ss1 != string.Empty)
+            if (heldOn == clickedOn && heldOn != string.Empty)
             {
                 isClicked = true;
             }
