@@ -86,10 +86,9 @@ public class HorizontalMultyScroll : MonoBehaviour
             Scroll scrollData = new Scroll(prefabItem, go, isVertical, i, listScrollsGameObject.Count, sizePoolOfScroll, sizeOfSpaceBetweenItem);  // init scrollData with parameters
             listScrollsData.Add(scrollData);        // add scroll data to public list
 
-            Camera cam = Camera.main;
             // Each column is pinned 0.34 world units in from the right screen edge, before the
             // per-column offsets below.
-            go.transform.position = new Vector3((cam.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x) - 0.34f, go.transform.position.y, go.transform.position.z);
+            go.transform.position = new Vector3((Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0f, 0f)).x) - 0.34f, go.transform.position.y, go.transform.position.z);
 
             if (i > 0)
             {
@@ -345,8 +344,7 @@ public class HorizontalMultyScroll : MonoBehaviour
                         tempG1.transform.localPosition = new Vector3(tempG2.transform.localPosition.x - (sizeOfItem + sizeOfSpaceBetweenItem), tempG1.transform.localPosition.y, tempG1.transform.localPosition.z);
                     }
                     ((QuadItem)tempG1.GetComponent("QuadItem")).Index = (tempCurIndex - 1) * listScrollsData.Count + i;
-                    string op = "pants" + ((QuadItem)tempG1.GetComponent("QuadItem")).Index;
-                    Debug.Log("Temp index: " + op);
+                    Debug.Log("Temp index: pants" + ((QuadItem)tempG1.GetComponent("QuadItem")).Index);
                     i++;
 
                     tempG1.SetActive(true);
