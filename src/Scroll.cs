@@ -32,7 +32,7 @@ public class Scroll {
 		setPositionInScroll ();
 	}
 
-	public Scroll(GameObject prefab, GameObject scrollGO, bool vertical, int col, int cols, int pool, float beetween)
+	public Scroll(GameObject prefab, GameObject scrollGO, bool vertical, int col, int cols, int pool, float between)
 	{
 		column = col;
 		columns = cols;
@@ -40,7 +40,7 @@ public class Scroll {
 		go_scroll = scrollGO;
 		sizeOfPool = pool;
 		isVertical = vertical;
-		sizeOfSpaceBetweenItem = beetween;
+		sizeOfSpaceBetweenItem = between;
 
 		sizeOfItem = isVertical ? item.collider.bounds.size.y : item.collider.bounds.size.x;
 		setPositionInScroll ();
