@@ -16,12 +16,12 @@ public class MainClass : MonoBehaviour
 
     void OnEnable()
     {
-        HorizontalMultyScroll.OnClicked += itemClecked;
+        HorizontalMultyScroll.OnClicked += itemClicked;
     }
 
     void OnDisable()
     {
-        HorizontalMultyScroll.OnClicked -= itemClecked;
+        HorizontalMultyScroll.OnClicked -= itemClicked;
     }
 
     IEnumerator Start()
@@ -31,7 +31,7 @@ public class MainClass : MonoBehaviour
         GameObject.Find("scroll_Camera").GetComponent<HorizontalMultyScroll>().StartCoroutine("setScroll", Parser.items.Count);
     }
 
-    public void itemClecked(int index)
+    public void itemClicked(int index)
     {
         struct_Item item = Parser.getItem(index);
         if (item.isFree)

@@ -121,7 +121,7 @@ public class QuadItem : MonoBehaviour
         if (tempBuyStatus) // if is free to buy
         {
             Debug.Log("Kupio si !!!!");
-            GameObject.Find("Main Camera").GetComponent<MainClass>().itemClecked(index);
+            GameObject.Find("Main Camera").GetComponent<MainClass>().itemClicked(index);
             cena.SetActive(false);
             cenaSpustena.SetActive(false);
             buy.animation.Play("Buy se sklanja");
